@@ -553,6 +553,7 @@ namespace ProjectMap
 
         // Set Save name
         MyGlobals.ImageSavedname = fname;
+        btnAttach.IsEnabled = true;
 
 
         // Finish
@@ -583,6 +584,8 @@ namespace ProjectMap
 
         // Create a temporary subdirectory to assemble KMZ zip file before saving
         Methods mymethod2 = new Methods();
+        MyGlobals.KMZPointColor = ColorPickerPoint.SelectedColor.ToString();
+        MyGlobals.KMZLinearColor = ColorPickerLinear.SelectedColor.ToString();
         // getKMZ is given the PID the map was generated from, not whatever is in the box now. Its
         // result is expected at C:\Temp\<PID>.kmz.
         mymethod2.getKMZ(MyGlobals.PIDValueGenerated);
@@ -650,8 +653,7 @@ namespace ProjectMap
         ElementEnumerator ee = mdl.Scan(scn);
         // The scan only returns cell headers. The loop stops at the first one whose name contains
         // "TITLE".
-        ee.MoveNext();
-        do
+        while (ee.MoveNext())
         {
             if (ee.Current.AsCellElement.Name.Contains("TITLE"))
             {
@@ -670,7 +672,6 @@ namespace ProjectMap
                 break;
             }
         }
-        while (ee.MoveNext());
 
         // Interactive attach waits for two data points. pt1 is the upper-left corner and pt2 the
         // lower-right, and they are sent in that order.

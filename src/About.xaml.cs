@@ -1,0 +1,22 @@
+namespace ProjectMap
+{
+    using System.Windows;
+
+    /// <summary>
+    /// Interaction logic for About.xaml: the program's name and version
+    /// </summary>
+    public partial class About : Window
+    {
+        public About()
+        {
+            this.InitializeComponent();
+            txtName.Text = MyGlobals.AppName;
+            txtVersion.Text = "Version " + MyGlobals.AppVersion;
+        }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+    }
+}
