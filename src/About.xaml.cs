@@ -13,10 +13,5 @@ namespace ProjectMap
             txtName.Text = MyGlobals.AppName;
             txtVersion.Text = "Version " + MyGlobals.AppVersion;
         }
-
-        private void btnOK_Click(object sender, RoutedEventArgs e)
-        {
-            Close();
-        }
     }
 }
