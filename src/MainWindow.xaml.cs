@@ -530,10 +530,11 @@ namespace ProjectMap
         System.Drawing.Image img2 = System.Drawing.Bitmap.FromStream(MyGlobals.projectmapMS);
         // Reset pointer for reading back....
         MyGlobals.basemapMS.Seek(0, System.IO.SeekOrigin.Begin);
+        MyGlobals.projectmapMS.Seek(0, System.IO.SeekOrigin.Begin);
 
         // The overlay and the canvas get the same resolution. DrawImage at a point sizes each
         // image by its own DPI, and matching values keep the overlay the same size as the canvas.
-        System.Drawing.Bitmap bm2 = new System.Drawing.Bitmap(MyGlobals.projectmapMS);
+        System.Drawing.Bitmap bm2 = new System.Drawing.Bitmap(img2);
         bm2.SetResolution(Convert.ToInt32(MyGlobals.curDPIValue), Convert.ToInt32(MyGlobals.curDPIValue));
         // The canvas takes the basemap's pixel size. With the default 500 by 500 settings, both
         // layers should cover it exactly.
@@ -549,6 +550,7 @@ namespace ProjectMap
             graphicsImage.DrawImage(bm2, 0, 0);
             bmFinMap.Save(fname);
         }
+        img.Dispose(); img2.Dispose(); bm2.Dispose(); bmFinMap.Dispose();
 
 
         // Set Save name
