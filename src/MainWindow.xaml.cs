@@ -628,8 +628,6 @@ namespace ProjectMap
         dynamic MicroStationApp;
         MicroStationDGN.Application MSApp;
         MicroStationDGN.Point3d pt1, pt2;
-        string currentfname;
-        double maxLen;
 
         // GetObject with only a class name connects to a MicroStation session that is already
         // running. It throws if none is running.
@@ -639,15 +637,14 @@ namespace ProjectMap
 
         // These fallback corners give a 10 by 10 square whose top-left is the origin. They are
         // used only when no TITLE cell is found.
-        pt1.X = (double)0;
-        pt1.Y = (double)0;
-        pt1.Z = (double)0;
-        pt2.X = (double)(0 + 10);
-        pt2.Y = (double)(0 - 10);
-        pt2.Z = (double)0;
+        pt1.X = 0;
+        pt1.Y = 0;
+        pt1.Z = 0;
+        pt2.X = 10;
+        pt2.Y = -10;
+        pt2.Z = 0;
 
 
-        currentfname = MSApp.ActiveDesignFile.FullName;
         ElementScanCriteria scn = new ElementScanCriteria();
         scn.ExcludeAllTypes();
         scn.IncludeType(MsdElementType.msdElementTypeCellHeader);
@@ -666,11 +663,10 @@ namespace ProjectMap
                 // The image corners are fixed offsets from the title cell origin. Width is 9.4 -
                 // 2.6 = 6.8 and height is 20.9 - 14.1 = 6.8, so the image always fills a 6.8
                 // square.
-                pt1.X = (double)(org.X + 2.6);
-                pt1.Y = (double)(org.Y + 20.9);
-                pt2.X = (double)(org.X + 9.4);
-                pt2.Y = (double)(org.Y + 14.1);
-                maxLen = (double)(org.Y - cell.AsCellElement.Range.High.Y);
+                pt1.X = org.X + 2.6;
+                pt1.Y = org.Y + 20.9;
+                pt2.X = org.X + 9.4;
+                pt2.Y = org.Y + 14.1;
                 break;
             }
         }

@@ -1,6 +1,6 @@
 // Stand-in for MicroStation's interop types (MicroStationDGN). MicroStation is a CAD host that
-// can't be had here, so this holds only what ProjectMap's Attach to MicroStation uses: a design
-// with a model of elements that Scan walks by type, and an input queue that keeps what it is sent.
+// can't be had here, so this holds only what ProjectMap's Attach to MicroStation uses: the active
+// model, whose elements Scan walks by type, and an input queue that keeps what it is sent.
 namespace MicroStationDGN
 {
     using System.Collections.Generic;
@@ -18,11 +18,6 @@ namespace MicroStationDGN
         public double Z;
     }
 
-    public struct Range3d
-    {
-        public Point3d High;
-    }
-
     public class ApplicationObjectConnector
     {
         public Application Application { get; } = new Application();
@@ -30,14 +25,8 @@ namespace MicroStationDGN
 
     public class Application
     {
-        public DesignFile ActiveDesignFile { get; set; } = new DesignFile();
         public ModelReference ActiveModelReference { get; set; } = new ModelReference();
         public CadInputQueue CadInputQueue { get; } = new CadInputQueue();
-    }
-
-    public class DesignFile
-    {
-        public string FullName { get; set; } = "";
     }
 
     public class Element
@@ -60,7 +49,6 @@ namespace MicroStationDGN
 
         public string Name { get; set; } = "";
         public Point3d Origin { get; set; }
-        public Range3d Range { get; set; }
     }
 
     public class ElementScanCriteria
