@@ -2,7 +2,6 @@ namespace ProjectMap
 {
     using System;
     using System.IO;
-    using System.Net.Http;
     using System.Runtime.InteropServices;
     using System.Windows;
     using System.Windows.Input;
@@ -40,10 +39,10 @@ namespace ProjectMap
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "Open");
 
-                // The open event is posted synchronously through .Result, so startup waits for the
+                // The open event is posted synchronously through Wait(), so startup waits for the
                 // reply. Any failure, including no network, is swallowed by the empty catch so the
                 // window still opens.
-                HttpResponseMessage response = MyGlobals.client.PostAsync("https://www.google-analytics.com/collect", form).Result;
+                MyGlobals.client.PostAsync("https://www.google-analytics.com/collect", form).Wait();
             }
             catch { }
         }
