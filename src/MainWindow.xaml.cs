@@ -30,9 +30,7 @@ namespace ProjectMap
         MyGlobals.AppVersion = MyGlobals.AppName + "." + asmInfo.AssemblyVersion;
 
         // Application Open
-        bool ganalyticson = GAMethods.sendAnalyticsCheck();
-
-        if (ganalyticson)
+        if (GAMethods.sendAnalyticsCheck())
         {
             try
             {
@@ -106,8 +104,7 @@ namespace ProjectMap
         // Send to User Documentation (ext pdf)
         private void MenuItemPDF_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "HelpDoc");
@@ -125,8 +122,7 @@ namespace ProjectMap
         // Send to User Documentation (video)
         private void MenuItemVideo_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "HelpVideo");
@@ -139,8 +135,7 @@ namespace ProjectMap
         // Launch About Window (isolated in a dll)
         private void MenuItemAbout_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "AboutDlg");
@@ -206,8 +201,7 @@ namespace ProjectMap
         return;
 
 
-        string strtxt = txtPID.Text;
-        if (!mymethod.IsTextAllowed(strtxt))
+        if (!mymethod.IsTextAllowed(txtPID.Text))
         {
             // Rejected text is replaced by the last accepted value. The caret and selection go
             // back to where they were last recorded.
@@ -239,8 +233,7 @@ namespace ProjectMap
         return;
 
 
-        string strtxt = txtBuffer.Text;
-        if (!mymethod.IsTextAllowed(strtxt))
+        if (!mymethod.IsTextAllowed(txtBuffer.Text))
         {
             MyGlobals.skiptriggerBuffer = true;
             txtBuffer.Text = MyGlobals.curBufferValue;
@@ -267,8 +260,7 @@ namespace ProjectMap
         return;
 
 
-        string strtxt = txtSizeW.Text;
-        if (!mymethod.IsTextAllowed(strtxt))
+        if (!mymethod.IsTextAllowed(txtSizeW.Text))
         {
             MyGlobals.skiptriggerSizeW = true;
             txtSizeW.Text = MyGlobals.curSizeWValue;
@@ -294,8 +286,7 @@ namespace ProjectMap
         return;
 
 
-        string strtxt = txtSizeH.Text;
-        if (!mymethod.IsTextAllowed(strtxt))
+        if (!mymethod.IsTextAllowed(txtSizeH.Text))
         {
             MyGlobals.skiptriggerSizeH = true;
             txtSizeH.Text = MyGlobals.curSizeHValue;
@@ -322,8 +313,7 @@ namespace ProjectMap
         return;
 
 
-        string strtxt = txtDPI.Text;
-        if (!mymethod.IsTextAllowed(strtxt))
+        if (!mymethod.IsTextAllowed(txtDPI.Text))
         {
             MyGlobals.skiptriggerDPI = true;
             txtDPI.Text = MyGlobals.curDPIValue;
@@ -424,8 +414,7 @@ namespace ProjectMap
 
         private void btnGenerateMap_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "GenerateMap");
@@ -505,8 +494,7 @@ namespace ProjectMap
         // Save
         private void btnSave_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "SaveImage");
@@ -565,8 +553,7 @@ namespace ProjectMap
         // Save KMZ
         private void btnKMZ_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "SaveKMZ");
@@ -614,8 +601,7 @@ namespace ProjectMap
         // Attach image to MicroStation
         private void btnAttach_Click(object sender, RoutedEventArgs e)
     {
-            bool ganalyticson = GAMethods.sendAnalyticsCheck();
-            if (ganalyticson)
+            if (GAMethods.sendAnalyticsCheck())
         {
             // this gets an HTTPValue so it can disable Analytics if not accessible
             var form = GA.GAMethods.getHTTPvalue(MyGlobals.googleVersion, MyGlobals.googleTrackingID, MyGlobals.googleT, MyGlobals.googleAppStandard, MyGlobals.AppName, MyGlobals.AppVersion, "AttachImage");
